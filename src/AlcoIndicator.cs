@@ -7,14 +7,14 @@ public class AlcoIndicator : MonoBehaviour
     [SerializeField] string[] NamesForSprites = new string[3];
     [SerializeField] Image IndicatorImg;
     [SerializeField] Image AlcoImg;
-    npc _main;
+    BarCustomer _main;
     float _startedValueTimer;
     string _nameAlco;
 
 
     private void Start()
     {
-        _main = GetComponent<npc>();
+        _main = GetComponent<BarCustomer>();
         // The timer value at start is the full-bar reference.
         _startedValueTimer = _main.GoBackTimer;
         _nameAlco = _main.NameAlco;

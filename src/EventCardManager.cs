@@ -68,3 +68,11 @@ public class EventCardManager : MonoBehaviour
         StartCoroutine(EventTimer());
     }
 }
+
+[System.Serializable]
+public class EventCard
+{
+    public int NumberDialog;
+    public int MoneyChange;
+    public int ReputationChange;
+}
