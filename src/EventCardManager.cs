@@ -35,13 +35,14 @@ public class EventCardManager : MonoBehaviour
     {
         // A missing key reads as 0, so the first event on a new save starts from zero; deltas may
         // be negative.
-        PlayerPrefs.SetInt("reputation", PlayerPrefs.GetInt("reputation") + _reputationChange);
+        PlayerPrefs.SetFloat("reputation", PlayerPrefs.GetFloat("reputation") + _reputationChange);
         PlayerPrefs.SetInt("money", PlayerPrefs.GetInt("money") + _moneyChange);
     }
 
     private void Start()
     {
         lang.LangLoad();
+        StartCoroutine(EventTimer());
     }
 
     private void CardSelection()

@@ -36,12 +36,12 @@ public class buttonGame : MonoBehaviour
         shopGo.gameObject.active = false;
     }
     /// <summary>
-    /// Adds one batch only while saved money exceeds the running total in "cost", which every shop
-    /// button updates. Money equal to that total blocks buying.
+    /// Adds one batch only while saved money covers the running total in "cost", which every shop
+    /// button updates, with this batch added.
     /// </summary>
     public void plus()
     {
-        if(PlayerPrefs.GetInt("money") > PlayerPrefs.GetInt("cost"))
+        if(PlayerPrefs.GetInt("money") >= PlayerPrefs.GetInt("cost") + cost)
         {
             valueShop += value;
             money += cost;
