@@ -25,8 +25,7 @@ public class Implementer : MonoBehaviour
         {
             transform.position = Vector3.MoveTowards(transform.position, pos1.transform.position, Time.deltaTime * Speed);
         }
-        // Checked every frame, so pos1 must be set before the first Update or this throws.
-        if (transform.position.x >= pos1.transform.position.x - 0.1f && transform.position.x <= pos1.transform.position.x + 0.1f
+        if (NeedMove && transform.position.x >= pos1.transform.position.x - 0.1f && transform.position.x <= pos1.transform.position.x + 0.1f
         && transform.position.y >= pos1.transform.position.y - 0.1f && transform.position.y <= pos1.transform.position.y + 0.1f)
         {
             NeedMove = false;
