@@ -18,6 +18,7 @@ public class PlayerWithBat : LifeCreature
     private int hpMax;
     private int _missRandomizer;
     private float timer;
+    private Color DefaultColor;
     private bool right;
     private bool kick;
     private bool dialog;
@@ -69,8 +70,8 @@ public class PlayerWithBat : LifeCreature
             _missRandomizer = Random.Range(0, 100);
             base.ChangeHealth(ChangeValue);
 
-            // Flashes back to the current color, which can be the hit color if hits overlap.
-            StartCoroutine(ChangeColor(HitColor, spr.color, 0.1f));
+            // Flashes back to the color held at Start, even if hits overlap.
+            StartCoroutine(ChangeColor(HitColor, DefaultColor, 0.1f));
         }
         // Life guard makes Die run once from a hit; Update also calls Die every frame after death.
         if (Health <= 0 && Life)
@@ -87,6 +88,7 @@ public class PlayerWithBat : LifeCreature
         spr = GetComponent<SpriteRenderer>();
         right = true;
         hpMax = Health;
+        DefaultColor = spr.color;
     }
 
     private void Update()
