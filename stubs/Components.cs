@@ -12,7 +12,7 @@ namespace UnityEngine
         public Vector2 velocity { get; set; }
     }
 
-    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+    public enum ForceMode { Acceleration }
 
     public class Rigidbody : Component
     {
