@@ -75,7 +75,7 @@ namespace UnityEngine
     public class Renderer : Component
     {
         Material m_Material;
-        public Material material { get => m_Material ?? (m_Material = new Material()); set => m_Material = value; }
+        public Material material => m_Material ?? (m_Material = new Material());
     }
 
     public class SpriteRenderer : Renderer

@@ -41,11 +41,7 @@ namespace UnityEngine
             }
         }
 
-        public Quaternion localRotation
-        {
-            get => m_Parent == null ? m_Rotation : m_Parent.m_Rotation.Inverse() * m_Rotation;
-            set => rotation = m_Parent == null ? value : m_Parent.m_Rotation * value;
-        }
+        public Quaternion localRotation => m_Parent == null ? m_Rotation : m_Parent.m_Rotation.Inverse() * m_Rotation;
 
         /// <summary>Setting the parent keeps the world position.</summary>
         public Transform parent
