@@ -25,8 +25,8 @@ public class EnemyRange : EnemyBasik
     private void Update()
     {
 
-        // Sight is checked every frame. Losing sight clears aggro, stops the shot chain and
-        // restarts the patrol from the current waypoint.
+        // Sight is checked every frame. Losing sight clears aggro, stops the shot chain and the
+        // body, and restarts the patrol from the current waypoint.
         if (Vector2.Distance(PlayerGo.transform.position, transform.position) < SeeDistance)
         {
             Agred = true;
@@ -37,6 +37,7 @@ public class EnemyRange : EnemyBasik
             {
                 Agred = false;
                 Shooting = false;
+                rb.velocity = new Vector2(0, 0);
                 StopAllCoroutines();
                 StartCoroutine(Patrol());
             }

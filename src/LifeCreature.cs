@@ -12,7 +12,8 @@ public class LifeCreature : MonoBehaviour
     public float Speed;
     public int DamagePower;
     /// <summary>
-    /// Set during a swing; MeleeWeapon clears it on the first hit.
+    /// Set during a swing by the swing's animation, the host's part; MeleeWeapon clears it on the
+    /// first hit.
     /// </summary>
     [HideInInspector] public bool damageToEnemy;
 

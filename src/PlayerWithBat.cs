@@ -64,11 +64,14 @@ public class PlayerWithBat : LifeCreature
 
     public override void ChangeHealth(int ChangeValue)
     {
-        // Unlike the fighter, health is not capped here, so heals can exceed the starting value.
         if (Health > 0)
         {
             _missRandomizer = Random.Range(0, 100);
             base.ChangeHealth(ChangeValue);
+            if (Health > hpMax)
+            {
+                Health = hpMax;
+            }
 
             // Flashes back to the color held at Start, even if hits overlap.
             StartCoroutine(ChangeColor(HitColor, DefaultColor, 0.1f));
@@ -261,6 +264,7 @@ public class PlayerWithBat : LifeCreature
     /// </summary>
     public void Die()
     {
+        rb.velocity = new Vector2(0, 0);
         anim.SetTrigger("Dead");
         Life = false;
     }

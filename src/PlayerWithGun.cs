@@ -77,6 +77,10 @@ public class PlayerWithGun : LifeCreature
                 base.ChangeHealth(ChangeValue);
                 StartCoroutine(ChangeColor(HitColor, _defaultColor, 0.1f));
             }
+            else
+            {
+                OnMissEvent.Invoke();
+            }
         }        
         // This check runs even when health was already zero, so every further hit plays "Dead"
         // again.
@@ -102,7 +106,6 @@ public class PlayerWithGun : LifeCreature
 
     void Update()
     {
-        // Once dead, input stops, but velocity is not zeroed here.
         if(Health > 0)
         {
             if (!dialog)
@@ -352,10 +355,11 @@ public class PlayerWithGun : LifeCreature
         OnRespawnEvent.Invoke();        
     }
     /// <summary>
-    /// Only plays the animation, and Update ignores input once Health is zero or below.
+    /// Stops the body and plays the animation; Update ignores input once Health is zero or below.
     /// </summary>
     public void Die()
     {
+        rb.velocity = new Vector2(0, 0);
         anim.Play("Dead");
     }
 }

@@ -291,7 +291,7 @@ public class BarTests : SceneTest
 
         Host.Frame();
         Assert.True(music.isPlaying);
-        Host.Run(1);
+        Host.Run(1.5f);
         Assert.True(music.isPlaying);
         Host.Run(2);
         Assert.Equal(0.1f, level.volume, 2);

@@ -102,9 +102,16 @@ public class FightTests : SceneTest
         Assert.Equal(Red, bat.GetComponent<SpriteRenderer>().color);
         Host.Run(0.2f);
         Assert.Equal(Color.white, bat.GetComponent<SpriteRenderer>().color);
-        bat.ChangeHealth(-8);
+        bat.ChangeHealth(5);
+        Assert.Equal(10, bat.Health);
+        bat.StopAttack();
+        Input.SetAxis("Horizontal", 1);
+        Host.Run(0.06f);
+        Assert.Equal(new Vector2(1.5f, 0), Velocity(bat));
+        bat.ChangeHealth(-10);
         Assert.True(anim.GetBool("Dead"));
         Assert.False(bat.Life);
+        Assert.Equal(new Vector2(0, 0), Velocity(bat));
     }
 
     [Fact]
@@ -212,10 +219,16 @@ public class FightTests : SceneTest
         Press(KeyCode.R);
         Assert.True(Playing(gunner, "Reload"));
 
+        int misses = 0;
+        gunner.OnMissEvent.AddListener(() => misses++);
         gunner.Set("MissChance", 100).ChangeHealth(-5);
         Assert.Equal(10, gunner.Health);
+        Assert.Equal(1, misses);
+        Assert.Equal(new Vector2(1.5f, 0), Velocity(gunner));
         gunner.Set("MissChance", 0).ChangeHealth(-10);
         Assert.True(Playing(gunner, "Dead"));
+        Assert.Equal(1, misses);
+        Assert.Equal(new Vector2(0, 0), Velocity(gunner));
         gunner.RespawnTimer(0.5f);
         Host.Run(0.5f);
         Assert.Equal(1, respawns);
@@ -313,9 +326,18 @@ public class FightTests : SceneTest
         Host.Run(1.1f);
         Assert.Equal(new Vector2(0, 0), Velocity(range));
         Assert.Equal(3, Count("Bullet(Clone)"));
+        player.position = new Vector3(range.transform.position.x - 3, 0, 0);
+        Host.Frame();
         player.position = new Vector3(20, 0, 0);
-        Host.Run(1);
+        int turns = 0;
+        for (int i = 0; i < 50; i++)
+        {
+            bool left = FacingLeft(range);
+            Host.Frame();
+            if (left != FacingLeft(range)) turns++;
+        }
         Assert.False(range.Agred);
+        Assert.True(turns > 0);
         Assert.Equal(0, Count("Bullet(Clone)"));
 
         var turret = Fighter<BossTurrel>("Turret").Set("_bullet", bulletPrefab).Set("_shotPos", Make<Transform>("Barrel")).Set("PlayerGo", player.gameObject);
