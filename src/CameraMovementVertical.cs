@@ -10,11 +10,11 @@ public class CameraMovementVertical : MonoBehaviour
     private void Update()
     {
         // Snaps to the target's height first and then clamps it to MinY..MaxY. Inside that range,
-        // MoveTowards only closes x and z.
+        // MoveTowards only closes x, and the camera keeps its own z.
         transform.position = new Vector3(transform.position.x, Target.transform.position.y,transform.position.z);
         if (transform.position.y >= MinY && transform.position.y <= MaxY)
         {
-            transform.position = Vector3.MoveTowards(transform.position, Target.transform.position,
+            transform.position = Vector3.MoveTowards(transform.position, new Vector3(Target.transform.position.x, transform.position.y, transform.position.z),
                 Time.deltaTime * Speed);
             
         }

@@ -26,7 +26,7 @@ public class EnemyRange : EnemyBasik
     {
 
         // Sight is checked every frame. Losing sight clears aggro, stops the shot chain and the
-        // body, and restarts the patrol from the current waypoint.
+        // body, and restarts the patrol from the current waypoint when there are waypoints.
         if (Vector2.Distance(PlayerGo.transform.position, transform.position) < SeeDistance)
         {
             Agred = true;
@@ -39,7 +39,10 @@ public class EnemyRange : EnemyBasik
                 Shooting = false;
                 rb.velocity = new Vector2(0, 0);
                 StopAllCoroutines();
-                StartCoroutine(Patrol());
+                if (PatrolPos.Length != 0)
+                {
+                    StartCoroutine(Patrol());
+                }
             }
            
         }
@@ -105,7 +108,7 @@ public class EnemyRange : EnemyBasik
         // check without aggro.
         if (Agred == true)
         {
-            Instantiate(Bullet, ShotPos.transform.position, ShotPos.transform.rotation, transform);
+            Instantiate(Bullet, ShotPos.transform.position, ShotPos.transform.rotation);
             yield return new WaitForSeconds(ShotSpeed);
             StartCoroutine(Shot());
         }

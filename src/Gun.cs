@@ -34,7 +34,7 @@ public class Gun : MonoBehaviour
             yield return new WaitForSeconds(ShotSpeed);
         }
 
-        if (Input.GetAxis("Fire1") == 0)
+        if (Input.GetAxis("Fire1") != 1)
         {
             StopAllCoroutines();
             shooting = false;

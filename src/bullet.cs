@@ -50,7 +50,7 @@ public class bullet : MonoBehaviour
 
     void MoveLogic()
     {
-        transform.Translate(Speed, 0, Time.deltaTime);
+        transform.Translate(Speed, 0, 0);
     }
     private void OnDestroy()
     {

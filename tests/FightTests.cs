@@ -163,6 +163,7 @@ public class FightTests : SceneTest
         ((UnityEvent)checker.Get("OnCompleteEvent")).AddListener(() => complete++);
         ((UnityEvent)button.Get("OnClickEvent")).AddListener(() => retry++);
         var camera = Make<CameraMovementVertical>("Camera").Set("MinY", 0f).Set("MaxY", 5f).Set("Speed", 100f).Set("Target", player.gameObject);
+        camera.transform.position = new Vector3(0, 0, -10);
         checker.Counter(1);
         player.transform.position = new Vector3(1, 9, 0);
         Press(KeyCode.JoystickButton0);
@@ -173,7 +174,7 @@ public class FightTests : SceneTest
         player.transform.position = new Vector3(1, 2, 0);
         Host.Frame();
         Assert.Equal(1, complete);
-        Assert.Equal(player.transform.position, camera.transform.position);
+        Assert.Equal(new Vector3(1, 2, -10), camera.transform.position);
         player.transform.position = new Vector3(1, -3, 0);
         Host.Frame();
         Assert.Equal(0f, camera.transform.position.y);
@@ -239,9 +240,12 @@ public class FightTests : SceneTest
         Input.SetAxis("Fire1", 1);
         Host.Run(0.3f);
         Assert.Equal(3, Count("Bullet(Clone)"));
-        Input.SetAxis("Fire1", 0);
+        Input.SetAxis("Fire1", 0.5f);
         Host.Run(0.3f);
         Assert.Equal(0, Count("Bullet(Clone)"));
+        Input.SetAxis("Fire1", 1);
+        Host.Run(0.05f);
+        Assert.Equal(1, Count("Bullet(Clone)"));
     }
 
     [Fact]
