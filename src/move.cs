@@ -2,8 +2,8 @@ using UnityEngine;
 
 public class move : MonoBehaviour
 {
-    public float ff = 0.02f;
-    public bool gg = true;
+    public float speed = 0.02f;
+    public bool goRight = true;
     [SerializeField] private float TimerMax = 100f;
     private float Timer;
     public bool people = false;
@@ -12,8 +12,8 @@ public class move : MonoBehaviour
         transform.rotation = Quaternion.Euler(0, 0, 0);
         // Reads direction and speed from the parent manGener, so it must run before the parent is
         // cleared two lines below.
-        gg = transform.parent.GetComponent<manGener>().goRight;//this is code is making the food go left or right
-        ff = transform.parent.GetComponent<manGener>().speed;
+        goRight = transform.parent.GetComponent<manGener>().goRight;//this is code is making the food go left or right
+        speed = transform.parent.GetComponent<manGener>().speed;
         // Unparenting keeps the food moving in world space instead of following the spawner.
         transform.parent = null;
         TimerMax = 300f;
@@ -23,13 +23,13 @@ public class move : MonoBehaviour
 
     private void FixedUpdate()
     {
-        if (gg)
+        if (goRight)
         {
-            transform.position = transform.position + new Vector3(ff, 0, 0);
+            transform.position = transform.position + new Vector3(speed, 0, 0);
         }
         else
         {
-            transform.position = transform.position - new Vector3(ff, 0, 0);
+            transform.position = transform.position - new Vector3(speed, 0, 0);
         }
 
         if (!_wasVisiable)
